@@ -1,0 +1,7 @@
+namespace Calculator
+{
+	internal interface IBtnSoft
+	{
+		void Click();
+	}
+}

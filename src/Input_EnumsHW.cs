@@ -1,0 +1,52 @@
+namespace Calculator
+{
+	/// <summary>
+	/// BTN_INVISIBLE is 0, so default(E_BTN_HARD) is the invisible key, not a real one. The D-pad
+	/// keys are 1 to 4, in the same order as E_DIR, so each D-pad key equals E_DIR plus 1. TOTAL is
+	/// 51.
+	/// </summary>
+	enum E_BTN_HARD
+	{
+		BTN_INVISIBLE,
+
+		DPAD_BTN_UP, DPAD_BTN_DOWN, DPAD_BTN_LEFT, DPAD_BTN_RIGHT, 
+        IMG_G1_SHIFT, IMG_G1_ALPHA, IMG_G1_MODE, IMG_G1_ON,
+        BTN_G1_CALC, BTN_G1_DX, BTN_G1_X_NEG1,BTN_G1_CONST,
+		BTN_G1_FRACTION_ABC, BTN_G1_ROOT,BTN_G1_X2, BTN_G1_CIRCUMFLEX,
+		BTN_G1_LOG, BTN_G1_LN,BTN_G1_MINUS, BTN_G1_DEGREE,
+		BTN_G1_HYP, BTN_G1_SIN,BTN_G1_COS, BTN_G1_TAN,
+		BTN_G1_RCL, BTN_G1_ENG,BTN_G1_PARENTHESIS_A, BTN_G1_PARENTHESIS_B,
+		BTN_G1_COMMA, BTN_G1_M_PLUS,
+
+		/// <summary>
+		/// The G0 keys run row by row, five to a row, from BTN_G0_NUM7 at 31 to BTN_G0_OP_EQUAL at
+		/// 50.
+		/// </summary>
+		BTN_G0_NUM7, BTN_G0_NUM8, BTN_G0_NUM9, BTN_G0A_DEL, BTN_G0A_AC,
+		BTN_G0_NUM4, BTN_G0_NUM5, BTN_G0_NUM6, BTN_G0_OP_MUL, BTN_G0_OP_DIV,
+		BTN_G0_NUM1, BTN_G0_NUM2, BTN_G0_NUM3,BTN_G0_OP_ADD, BTN_G0_OP_SUB,
+		BTN_G0_NUM0, BTN_G0_DOT, BTN_G0_EXP, BTN_G0_ANS, BTN_G0_OP_EQUAL,
+		
+		TOTAL
+	}
+
+	/// <summary>
+	/// G0 indicators are 0 to 19, the G1 arrows are 20 to 23, and the G2 marks are 24 to 29, so
+	/// TOTAL is 30.
+	/// </summary>
+	enum E_UI_IMG
+	{
+		DISP_G0_SHIFT, DISP_G0_ALPHA, DISP_G0_HYP, DISP_G0_M,
+		DISP_G0_STO, DISP_G0_RCL, DISP_G0_SD, DISP_G0_REG,DISP_G0_CMPLX, DISP_G0_MAT,
+		DISP_G0_VCT, DISP_G0_EQN, DISP_G0_D, DISP_G0_R,DISP_G0_G, DISP_G0_FIX,
+		DISP_G0_SCI, DISP_G0_R_ANG_THETA,DISP_G0_ENG,  DISP_G0_RI,
+
+		DISP_G1_ARROW_LEFT, DISP_G1_ARROW_UP, DISP_G1_ARROW_DOWN, DISP_G1_ARROW_RIGHT,
+
+		DISP_G2_CVNUM_MINUS, DISP_G2_ANG,
+		DISP_G2_X10_MINUS, DISP_G2_X10, DISP_G2_I, DISP_G2_DISP, 
+
+		TOTAL
+	}
+
+}
