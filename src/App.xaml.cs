@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 
-using evdenorNew;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -15,7 +15,7 @@ namespace Calculator
             m_arrBtnSoft = new IBtnSoft[5];
             SS.ResetArray(m_arrBtnSoft);
 
-            m_arrBtnSoft[(int)E_ALT_INPUT.DEFAULT] = btnDefault;
+            m_arrBtnSoft[(int)E_ALT_INPUT.NONE] = btnDefault;
             // The default action becomes conditional, so pressing the key with a pending alt layer
             // that has no action of its own does not run the plain action.
             if (btnDefault is BtnSoft_InputAct) {
@@ -44,8 +44,8 @@ namespace Calculator
             if (m_arrBtnSoft[(int)altInput] != null) {
                 m_arrBtnSoft[(int)altInput].Click();
             } else {
-                // The DEFAULT slot is assumed non-null; it is the only slot the constructor fills.
-                m_arrBtnSoft[(int)E_ALT_INPUT.DEFAULT].Click();
+                // The NONE slot is assumed non-null; it is the only slot the constructor fills.
+                m_arrBtnSoft[(int)E_ALT_INPUT.NONE].Click();
             }
         }
     }
@@ -124,7 +124,7 @@ namespace Calculator
                     isExecute = true;
                     break;
                 case E_BTN_EXECUTE_FLAG.ONLY_WHEN_ALT_INPUT_NONE:
-                    if (m_mode.DataManager.AltInput == E_ALT_KEY.NONE) {
+                    if (m_mode.DataManager.AltInput == E_ALT_INPUT.NONE) {
                         isExecute = true;
                     }
                     break;

@@ -10,6 +10,11 @@ namespace Calculator
         private static MenuPageData s_mode;
         private static MenuPageData s_drg;
 
+        /// <summary>
+        /// Every mode binds the variables A-F, X, Y and M.
+        /// </summary>
+        public const bool IsUseVar = true;
+
         public static DispMenuData TableConst
             => s_tableConst;
 
@@ -151,7 +156,7 @@ namespace Calculator
                 InpDataShared.EmptyArrDigit
             );
 
-            s_arrError[(int)E_COMMON_ERROR_DISP.ARGUMENT_ERROR]
+            s_arrError[(int)E_COMMON_ERROR_DISP.ARG_ERROR]
             = new DispMenuData
             (
                 InpDataShared.GenArrBlock
@@ -165,7 +170,7 @@ namespace Calculator
                 InpDataShared.EmptyArrDigit
             );
 
-            s_arrError[(int)E_COMMON_ERROR_DISP.COMEQN_ERROR]
+            s_arrError[(int)E_COMMON_ERROR_DISP.CANT_SOLVE]
             = new DispMenuData
             (
                 InpDataShared.GenArrBlock
@@ -264,7 +269,7 @@ namespace Calculator
             // REG_LIN_LOG_EXP. This first page has no previous or parent.
             arrItem[(int)E_PAGE_MODE.COMP_COMPLX] = PageMenuItem.Init
             (
-                new((int)E_PAGE_MODE.SD_REG_BASE),
+                (int)E_PAGE_MODE.SD_REG_BASE,
                 default,
                 default,
                 Click_COMP_COMPLX,
@@ -284,8 +289,8 @@ namespace Calculator
 
             arrItem[(int)E_PAGE_MODE.SD_REG_BASE] = PageMenuItem.Init
             (
-                new((int)E_PAGE_MODE.EQN_MAT_VCT),
-                new((int)E_PAGE_MODE.COMP_COMPLX),
+                (int)E_PAGE_MODE.EQN_MAT_VCT,
+                (int)E_PAGE_MODE.COMP_COMPLX,
                 default,
                 Click_SD_REG_BASE,
                 disp
@@ -304,8 +309,8 @@ namespace Calculator
 
             arrItem[(int)E_PAGE_MODE.EQN_MAT_VCT] = PageMenuItem.Init
             (
-                new((int)E_PAGE_MODE.DEG_RAD_GRA),
-                new((int)E_PAGE_MODE.SD_REG_BASE),
+                (int)E_PAGE_MODE.DEG_RAD_GRA,
+                (int)E_PAGE_MODE.SD_REG_BASE,
                 default,
                 Click_EQN_MAT_VCT,
                 disp
@@ -324,8 +329,8 @@ namespace Calculator
 
             arrItem[(int)E_PAGE_MODE.DEG_RAD_GRA] = PageMenuItem.Init
             (
-                new((int)E_PAGE_MODE.FIX_SCI_NORM),
-                new((int)E_PAGE_MODE.EQN_MAT_VCT),
+                (int)E_PAGE_MODE.FIX_SCI_NORM,
+                (int)E_PAGE_MODE.EQN_MAT_VCT,
                 default,
                 Click_DEG_RAD_GRA,
                 disp
@@ -344,8 +349,8 @@ namespace Calculator
 
             arrItem[(int)E_PAGE_MODE.FIX_SCI_NORM] = PageMenuItem.Init
             (
-                new((int)E_PAGE_MODE.DISP),
-                new((int)E_PAGE_MODE.DEG_RAD_GRA),
+                (int)E_PAGE_MODE.DISP,
+                (int)E_PAGE_MODE.DEG_RAD_GRA,
                 default,
                 Click_FIX_SCI_NORM,
                 disp
@@ -365,7 +370,7 @@ namespace Calculator
             arrItem[(int)E_PAGE_MODE.DISP] = PageMenuItem.Init
             (
                 default,
-                new((int)E_PAGE_MODE.FIX_SCI_NORM),
+                (int)E_PAGE_MODE.FIX_SCI_NORM,
                 default,
                 Click_DISP,
                 disp
@@ -386,9 +391,9 @@ namespace Calculator
             // the page they return to.
             arrItem[(int)E_PAGE_MODE.REG_LIN_LOG_EXP] = PageMenuItem.Init
             (
-                new((int)E_PAGE_MODE.REG_PWR_INV_QUAD),
+                (int)E_PAGE_MODE.REG_PWR_INV_QUAD,
                 default,
-                new((int)E_PAGE_MODE.SD_REG_BASE),
+                (int)E_PAGE_MODE.SD_REG_BASE,
                 Click_REG_LIN_LOG_EXP,
                 disp
             );
@@ -407,8 +412,8 @@ namespace Calculator
             arrItem[(int)E_PAGE_MODE.REG_PWR_INV_QUAD] = PageMenuItem.Init
             (
                 default,
-                new((int)E_PAGE_MODE.REG_LIN_LOG_EXP),
-                new((int)E_PAGE_MODE.SD_REG_BASE),
+                (int)E_PAGE_MODE.REG_LIN_LOG_EXP,
+                (int)E_PAGE_MODE.SD_REG_BASE,
                 Click_REG_PWR_INV_QUAD,
                 disp
             );
@@ -428,9 +433,9 @@ namespace Calculator
             // EQN_MAT_VCT.
             arrItem[(int)E_PAGE_MODE.EQN_UNKNOWNS] = PageMenuItem.Init
             (
-                new((int)E_PAGE_MODE.EQN_DEGREE),
+                (int)E_PAGE_MODE.EQN_DEGREE,
                 default,
-                new((int)E_PAGE_MODE.EQN_MAT_VCT),
+                (int)E_PAGE_MODE.EQN_MAT_VCT,
                 Click_EQN_UNKNOWNS,
                 disp
             );
@@ -447,9 +452,9 @@ namespace Calculator
 
             arrItem[(int)E_PAGE_MODE.EQN_DEGREE] = PageMenuItem.Init
             (
-                new((int)E_PAGE_MODE.EQN_UNKNOWNS_X),
-                new((int)E_PAGE_MODE.EQN_UNKNOWNS),
-                new((int)E_PAGE_MODE.EQN_MAT_VCT),
+                (int)E_PAGE_MODE.EQN_UNKNOWNS_X,
+                (int)E_PAGE_MODE.EQN_UNKNOWNS,
+                (int)E_PAGE_MODE.EQN_MAT_VCT,
                 Click_EQN_DEGREE,
                 disp
             );
@@ -468,8 +473,8 @@ namespace Calculator
             arrItem[(int)E_PAGE_MODE.EQN_UNKNOWNS_X] = PageMenuItem.Init
             (
                 default,
-                new((int)E_PAGE_MODE.EQN_DEGREE),
-                new((int)E_PAGE_MODE.EQN_MAT_VCT),
+                (int)E_PAGE_MODE.EQN_DEGREE,
+                (int)E_PAGE_MODE.EQN_MAT_VCT,
                 Click_EQN_UNKNOWNS_X,
                 disp
             );
@@ -490,7 +495,7 @@ namespace Calculator
             (
                 default,
                 default,
-                new((int)E_PAGE_MODE.FIX_SCI_NORM),
+                (int)E_PAGE_MODE.FIX_SCI_NORM,
                 Click_FIX_09,
                 disp
             );
@@ -509,7 +514,7 @@ namespace Calculator
             (
                 default,
                 default,
-                new((int)E_PAGE_MODE.FIX_SCI_NORM),
+                (int)E_PAGE_MODE.FIX_SCI_NORM,
                 Click_SCI_09,
                 disp
             );
@@ -529,7 +534,7 @@ namespace Calculator
             (
                 default,
                 default,
-                new((int)E_PAGE_MODE.FIX_SCI_NORM),
+                (int)E_PAGE_MODE.FIX_SCI_NORM,
                 Click_NORM_12,
                 disp
             );
@@ -548,9 +553,9 @@ namespace Calculator
 
             arrItem[(int)E_PAGE_MODE.DISP_ENG] = PageMenuItem.Init
             (
-                new((int)E_PAGE_MODE.DISP_COMPLX_FORM),
+                (int)E_PAGE_MODE.DISP_COMPLX_FORM,
                 default,
-                new((int)E_PAGE_MODE.DISP),
+                (int)E_PAGE_MODE.DISP,
                 Click_DISP_ENG,
                 disp
             );
@@ -567,9 +572,9 @@ namespace Calculator
 
             arrItem[(int)E_PAGE_MODE.DISP_COMPLX_FORM] = PageMenuItem.Init
             (
-                new((int)E_PAGE_MODE.DISP_FRACTION),
-                new((int)E_PAGE_MODE.DISP_ENG),
-                new((int)E_PAGE_MODE.DISP),
+                (int)E_PAGE_MODE.DISP_FRACTION,
+                (int)E_PAGE_MODE.DISP_ENG,
+                (int)E_PAGE_MODE.DISP,
                 Click_DISP_COMPLX_FORM,
                 disp
             );
@@ -586,9 +591,9 @@ namespace Calculator
 
             arrItem[(int)E_PAGE_MODE.DISP_FRACTION] = PageMenuItem.Init
             (
-                new((int)E_PAGE_MODE.DISP_DOT_COMMA),
-                new((int)E_PAGE_MODE.DISP_COMPLX_FORM),
-                new((int)E_PAGE_MODE.DISP),
+                (int)E_PAGE_MODE.DISP_DOT_COMMA,
+                (int)E_PAGE_MODE.DISP_COMPLX_FORM,
+                (int)E_PAGE_MODE.DISP,
                 Click_DISP_FRACTION,
                 disp
             );
@@ -607,8 +612,8 @@ namespace Calculator
             arrItem[(int)E_PAGE_MODE.DISP_DOT_COMMA] = PageMenuItem.Init
             (
                 default,
-                new((int)E_PAGE_MODE.DISP_FRACTION),
-                new((int)E_PAGE_MODE.DISP),
+                (int)E_PAGE_MODE.DISP_FRACTION,
+                (int)E_PAGE_MODE.DISP,
                 Click_DISP_DOT_COMMA,
                 disp
             );

@@ -1,4 +1,3 @@
-using static PageUtil.PageUtil;
 
 namespace Calculator {
 	/// <summary>

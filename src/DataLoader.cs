@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
-using STallenixPlatform;
+using static Calculator.STallenixPlatform;
 using Calculator.Mode.Calc.Complx;
 using System.Reflection;
 

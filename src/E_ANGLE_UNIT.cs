@@ -1,4 +1,3 @@
-using static SpecialSymbol.SpecialSymbols;
 
 namespace Calculator {
 	/// <summary>

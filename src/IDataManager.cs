@@ -1,5 +1,4 @@
 using System.Text;
-using Calculator.Numeric;
 
 namespace Calculator
 {

@@ -5,6 +5,7 @@ namespace Calculator
     using System.Text;
 
     using Calculator.Mode.Calc;
+    using Calculator.Mode;
 
     /// <summary>
     /// Interface Keys That Shared Between Fx991, Fx115, Fx504, 100_80_DivisionKeyboard, etc.

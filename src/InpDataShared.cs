@@ -2,7 +2,6 @@ namespace Calculator
 {
     using System;
     using System.Numerics;
-    using static Calculator.MODE_CONSTANT;
     using static Calculator.COMMON_CONST;
 
     /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace Calculator
 {
-    using static MODE_CONSTANT;
 
 
     /// <summary>

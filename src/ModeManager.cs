@@ -41,32 +41,32 @@ namespace Calculator {
 			m_menuError     = new MenuError(this);
 			m_menuClear     = new MenuClear(this);
 
-			// Indexed by E_MODE_TYPE; every value below COUNT needs an entry or selecting it gives
+			// Indexed by E_MODE_TYPE; every value below TOTAL needs an entry or selecting it gives
 			// null.
-			m_arrMode = new IMode[(int)E_MODE_TYPE.COUNT];
+			m_arrMode = new IMode[(int)E_MODE_TYPE.TOTAL];
 
-			m_arrMode[(int)E_MODE_TYPE.CALC_COMP] = new CalcComp(this);
-			m_arrMode[(int)E_MODE_TYPE.CALC_COMPLX] = new CalcComplx(this);
+			m_arrMode[(int)E_MODE_TYPE.COMP] = new CalcComp(this);
+			m_arrMode[(int)E_MODE_TYPE.COMPLX] = new CalcComplx(this);
 
-			m_arrMode[(int)E_MODE_TYPE.CALC_STAT_SD] = new CalcSd(this);
+			m_arrMode[(int)E_MODE_TYPE.SD] = new CalcSd(this);
 
-			m_arrMode[(int)E_MODE_TYPE.CALC_STAT_REG_LIN] = ModeCreator.Create_Lin(this);
-			m_arrMode[(int)E_MODE_TYPE.CALC_STAT_REG_LOG] = ModeCreator.Create_Log(this);
-			m_arrMode[(int)E_MODE_TYPE.CALC_STAT_REG_EXP] = ModeCreator.Create_Exp(this);
-			m_arrMode[(int)E_MODE_TYPE.CALC_STAT_REG_POW] = ModeCreator.Create_Pwr(this);
-			m_arrMode[(int)E_MODE_TYPE.CALC_STAT_REG_INV] = ModeCreator.Create_Inv(this);
-			m_arrMode[(int)E_MODE_TYPE.CALC_STAT_REG_QUAD] = new CalcRegQuad(this);
+			m_arrMode[(int)E_MODE_TYPE.REG_LIN] = ModeCreator.Create_Lin(this);
+			m_arrMode[(int)E_MODE_TYPE.REG_LOG] = ModeCreator.Create_Log(this);
+			m_arrMode[(int)E_MODE_TYPE.REG_EXP] = ModeCreator.Create_Exp(this);
+			m_arrMode[(int)E_MODE_TYPE.REG_PWR] = ModeCreator.Create_Pwr(this);
+			m_arrMode[(int)E_MODE_TYPE.REG_INV] = ModeCreator.Create_Inv(this);
+			m_arrMode[(int)E_MODE_TYPE.REG_QUAD] = new CalcRegQuad(this);
 			
-			m_arrMode[(int)E_MODE_TYPE.CALC_BASE_N] = new CalcBaseN(this);
+			m_arrMode[(int)E_MODE_TYPE.BASE] = new CalcBaseN(this);
 
-			m_arrMode[(int)E_MODE_TYPE.EQN_U2] = new CalcEqnU(this, 2);
-			m_arrMode[(int)E_MODE_TYPE.EQN_U3] = new CalcEqnU(this, 3);
-			m_arrMode[(int)E_MODE_TYPE.EQN_D2] = new CalcEqnD2(this);
-			m_arrMode[(int)E_MODE_TYPE.EQN_D3] = new CalcEqnD3(this);
-			m_arrMode[(int)E_MODE_TYPE.EQN_UX] = new CalcEqnUx(this);
+			m_arrMode[(int)E_MODE_TYPE.EQN_UNKNOWNS_2] = new CalcEqnU(this, 2);
+			m_arrMode[(int)E_MODE_TYPE.EQN_UNKNOWNS_3] = new CalcEqnU(this, 3);
+			m_arrMode[(int)E_MODE_TYPE.EQN_DEGREE_2] = new CalcEqnD2(this);
+			m_arrMode[(int)E_MODE_TYPE.EQN_DEGREE_3] = new CalcEqnD3(this);
+			m_arrMode[(int)E_MODE_TYPE.EQN_UNKNOWNS_X] = new CalcEqnUx(this);
 
-			m_arrMode[(int)E_MODE_TYPE.CALC_DIM_MATRIX] = new CalcMatrix(this);
-			m_arrMode[(int)E_MODE_TYPE.CALC_DIM_VECTOR] = new CalcVector(this);
+			m_arrMode[(int)E_MODE_TYPE.MAT] = new CalcMatrix(this);
+			m_arrMode[(int)E_MODE_TYPE.VCT] = new CalcVector(this);
 
 			// The saved mode is read here, so a mode chosen in a previous run is restored at
 			// start.

@@ -208,7 +208,7 @@ namespace Calculator {
             // Type 0 means no exponent form; whole numbers that fit in a long use grouped integer
             // text, others get two decimals.
             if (0 == ResultTranslator.GetExpDispType(value, 0)) {
-                if (STallenixPlatform.SS.IsConvertableToInt64(value)) {
+                if (SS.IsConvertableToInt64(value)) {
                     return ToString_DisplayInt((long)(value));
                 } else {
                     return value.ToString("N2");

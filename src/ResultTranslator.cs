@@ -217,7 +217,7 @@ namespace Calculator
         /// </summary>
         public static int GetExpDispType(double value, int modeNorm = 0)
         {
-            if (!modeNorm.IsValidIdx(s_arrNormValueStartNegativeExp.Length))
+            if (!SS.IsValidIdx(modeNorm, s_arrNormValueStartNegativeExp.Length))
             {
                 modeNorm = 0;
             }

@@ -82,10 +82,10 @@ namespace Calculator {
 
 		/// <summary>
 		/// Shows only the chosen help element; m_arrHelpRef needs one entry per value from NONE up
-		/// to COUNT.
+		/// to TOTAL.
 		/// </summary>
 		public void ShowHelp(E_HELP_REF value) {
-			for(E_HELP_REF itr = E_HELP_REF.NONE; itr < E_HELP_REF.COUNT; itr++) {
+			for(E_HELP_REF itr = E_HELP_REF.NONE; itr < E_HELP_REF.TOTAL; itr++) {
 				m_arrHelpRef[(int)itr].IsVisible = (value == itr);
 			}
 		}

@@ -407,9 +407,8 @@ namespace CalcContextMenu
             // separators follow the device settings.
             if (double.TryParse(text, out dblValue))
             {
-                // forceUpdateFormula makes the pasted value replace the current formula as well as
-                // the result.
-                m_modeManager.ModeCrt.DataManager.PasteResult(NumDecimal.Create(dblValue), forceUpdateFormula: true);
+                // The pasted value is validated like a result before it replaces the current result.
+                m_modeManager.ModeCrt.DataManager.PasteResult(NumDecimal.Create(dblValue), isValidate: true);
 
                 // Refresh the screen
                 m_modeManager.ModeCrt.InputReceiver.DispManager.MarkUpdateDisplay_Item(E_UPDATE_DISPLAY_ELEMENT.RESULT);

@@ -31,7 +31,7 @@ namespace CalcContextMenu
         private const int LIMIT_VALUE_LENGTH = 100;
 
         /// <summary>
-        /// Each row has the same length as its enum's MAX, and m_arrAction reuses these lengths, so
+        /// Each row has the same length as its enum's TOTAL, and m_arrAction reuses these lengths, so
         /// every text slot needs a matching action slot.
         /// </summary>
         private static string[][] m_arrText;
@@ -50,19 +50,19 @@ namespace CalcContextMenu
 
         static CtxHelper()
         {
-            // Each E_MENU_TYPE below MAX must have its row filled before the action loop, which
+            // Each E_MENU_TYPE below TOTAL must have its row filled before the action loop, which
             // reads m_arrText[j].Length and would fail on a null row.
-            m_arrText = new string[(int)E_MENU_TYPE.MAX][];
-            m_arrAction = new Action[(int)E_MENU_TYPE.MAX][];
+            m_arrText = new string[(int)E_MENU_TYPE.TOTAL][];
+            m_arrAction = new Action[(int)E_MENU_TYPE.TOTAL][];
 
             int i;
             // CONTEXT
             i = (int)E_MENU_TYPE.CONTEXT;
-            m_arrText[i] = new string[(int)E_CONTEXT_MENU.MAX];
+            m_arrText[i] = new string[(int)E_CONTEXT_MENU.TOTAL];
             
             m_arrText[i][(int)E_CONTEXT_MENU.SHOW_RESULT_RAW] = "Show Full Result";
             m_arrText[i][(int)E_CONTEXT_MENU.UNDO_REDO] = URD_MENU_TITLE + SUB_MENU_POSTFIX;
-            m_arrText[i][(int)E_CONTEXT_MENU.COPY_PASTE] = CPP_MENU_TITLE + SUB_MENU_POSTFIX;
+            m_arrText[i][(int)E_CONTEXT_MENU.COPY_PASTE_MENU] = CPP_MENU_TITLE + SUB_MENU_POSTFIX;
             m_arrText[i][(int)E_CONTEXT_MENU.ABOUT] = "About";
 
             // special for supporting Old Versions
@@ -75,14 +75,14 @@ namespace CalcContextMenu
 
             // UNDO_REDO
             i = (int)E_MENU_TYPE.UNDO_REDO;
-            m_arrText[i] = new string[(int)E_UDO_RDO_MENU.MAX];
+            m_arrText[i] = new string[(int)E_UDO_RDO_MENU.TOTAL];
 
             m_arrText[i][(int)E_UDO_RDO_MENU.UNDO] = "Undo";
             m_arrText[i][(int)E_UDO_RDO_MENU.REDO] = "Redo";
 
             // COPY_PASTE
             i = (int)E_MENU_TYPE.COPY_PASTE;
-            m_arrText[i] = new string[(int)E_CPY_PAS_MENU.MAX];
+            m_arrText[i] = new string[(int)E_CPY_PAS_MENU.TOTAL];
 
             m_arrText[i][(int)E_CPY_PAS_MENU.COPY_RESULT] = "Copy Result";
             m_arrText[i][(int)E_CPY_PAS_MENU.PASTE_RESULT] = "Paste Result";
@@ -106,7 +106,7 @@ namespace CalcContextMenu
             // initialise in any order.
             m_arrAction[i][(int)E_CONTEXT_MENU.SHOW_RESULT_RAW] = () => ContextMenuMain.ShowResultRaw();
             m_arrAction[i][(int)E_CONTEXT_MENU.UNDO_REDO] = () => ContextMenuMain.UndoRedoMain();
-            m_arrAction[i][(int)E_CONTEXT_MENU.COPY_PASTE] = () => ContextMenuMain.ShowCopyPasteMenu();
+            m_arrAction[i][(int)E_CONTEXT_MENU.COPY_PASTE_MENU] = () => ContextMenuMain.ShowCopyPasteMenu();
             m_arrAction[i][(int)E_CONTEXT_MENU.ABOUT] = () => ContextMenuMain.ShowAbout();
 
             // UNDO_REDO

@@ -1,5 +1,3 @@
-using Calculator.Mode.Calc.Base;
-using Calculator.Mode.Calc.DataF;
 using System;
 using System.Collections.Generic;
 using System.Numerics;

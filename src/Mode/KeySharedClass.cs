@@ -1,4 +1,5 @@
 using System;
+using Calculator.Mode.Calc;
 
 namespace Calculator.Mode
 {
@@ -386,7 +387,7 @@ namespace Calculator.Mode
                             case 's':// simple
                                 if (SS.TryParseEnum(m_typeSimple, keyName, out enumValue))
                                 {
-                                    result = InputKey.IGeneral(enumValue);
+                                    result = InputKey.IGeneral(enumValue, null);
                                     return true;
                                 }
                                 break;

@@ -1,4 +1,5 @@
 using System;
+using Calculator.Mode.Calc;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -68,7 +68,7 @@ namespace Calculator.Mode.Calc
         /// </summary>
         public void UpdateDisplayAll()
         {
-            if (m_arrIsUpdate[(int)E_UPDATE_DISPLAY_ELEMENT.ALT_INPUT_INDICATOR])
+            if (m_arrIsUpdate[(int)E_UPDATE_DISPLAY_ELEMENT.ALT])
             {
                 m_commonDisp.UpdateDisplayForAltInput(m_mode.DataManager);
             }
@@ -78,8 +78,8 @@ namespace Calculator.Mode.Calc
                 UpdateDisplayForMode();
             }
 
-            if (m_arrIsUpdate[(int)E_UPDATE_DISPLAY_ELEMENT.CALC_FORMULA] ||
-                m_arrIsUpdate[(int)E_UPDATE_DISPLAY_ELEMENT.CALC_RESULT])
+            if (m_arrIsUpdate[(int)E_UPDATE_DISPLAY_ELEMENT.FORMULA] ||
+                m_arrIsUpdate[(int)E_UPDATE_DISPLAY_ELEMENT.RESULT])
             {
                 UpdateDisplayForResultAndFormula();
             }
@@ -270,7 +270,7 @@ namespace Calculator.Mode.Calc
             {
                 m_tallenixUI.Disp_Show(E_UI_IMG.DISP_G2_DISP);
             }
-            if (m_dataManager.ArrStorableVar[(int)E_STORABLE_VAR.G80_M].DecimalData != 0)
+            if (m_dataManager.ArrStorableVar[(int)E_STORABLE_VAR.M].DecimalData != 0)
             {
                 m_tallenixUI.Disp_Show(E_UI_IMG.DISP_G0_M);
             }

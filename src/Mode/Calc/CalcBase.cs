@@ -1,4 +1,3 @@
-using Calculator.EvalExpResult;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -808,8 +808,8 @@ namespace Calculator.Mode.Calc
                     }
                     else
                     {
-                        E_SPECIAL_INPUT_CMD_EX lastSpecialIpk = m_map.TranslateSpecialInput(idxLast);
-                        E_SPECIAL_INPUT_CMD_EX curSpecialIpk = m_map.TranslateSpecialInput(inputKey);
+                        E_SOLVE_TYPE lastSpecialIpk = m_map.TranslateSpecialInput(idxLast);
+                        E_SOLVE_TYPE curSpecialIpk = m_map.TranslateSpecialInput(inputKey);
                         if (m_map.IsSpecialInputKeyExecuteSpecialSolve(lastSpecialIpk) && !m_map.IsSpecialInputKeyExecuteSpecialSolve(curSpecialIpk))
                         {
                             m_undoObj.StoreUndo();

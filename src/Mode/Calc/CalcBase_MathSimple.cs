@@ -214,7 +214,7 @@ namespace Calculator.Mode.Calc
             // The constant 100 is converted together with the operands, so all three can stay
             // exact fractions when possible.
             NumericHelper.TryConvertToFraction(arr[LEFT], arr[RIGHT], NumDecimal.Create(100.0), out INumericData dLeft, out INumericData dRight, out INumericData dConst);
-            NumericData work = dLeft.Multiply(dConst).Divide(dRight);
+            INumericData work = dLeft.Multiply(dConst).Divide(dRight);
             return (NumDecimal)work.Add(dConst).Data;
         }
         /// <summary>
@@ -223,7 +223,7 @@ namespace Calculator.Mode.Calc
         public static INumericData SUBTRACT_PERCENT(INumericData[] arr)
         {
             NumericHelper.TryConvertToFraction(arr[LEFT], arr[RIGHT], NumDecimal.Create(100.0), out INumericData dLeft, out INumericData dRight, out INumericData dConst);
-            NumericData work = dLeft.Multiply(dConst).Divide(dRight);
+            INumericData work = dLeft.Multiply(dConst).Divide(dRight);
             return (NumDecimal)work.Subtract(dConst).Data;
         }
         /// <summary>
@@ -232,7 +232,7 @@ namespace Calculator.Mode.Calc
         public static INumericData MULT_PERCENT(INumericData[] arr)
         {
             NumericHelper.TryConvertToFraction(arr[LEFT], arr[RIGHT], NumDecimal.Create(100.0), out INumericData dLeft, out INumericData dRight, out INumericData dConst);
-            NumericData work = dRight.Multiply(dLeft).Divide(dConst);
+            INumericData work = dRight.Multiply(dLeft).Divide(dConst);
             return (NumDecimal)work.Data;
         }
         /// <summary>
@@ -241,7 +241,7 @@ namespace Calculator.Mode.Calc
         public static INumericData DIV_PERCENT(INumericData[] arr)
         {
             NumericHelper.TryConvertToFraction(arr[LEFT], arr[RIGHT], NumDecimal.Create(100.0), out INumericData dLeft, out INumericData dRight, out INumericData dConst);
-            NumericData work = dLeft.Multiply(dConst).Divide(dRight);
+            INumericData work = dLeft.Multiply(dConst).Divide(dRight);
             return (NumDecimal)work.Data;
         }
         // 増減させる数をA, 増減比率をB, 基準値をCと置く。
@@ -249,14 +249,14 @@ namespace Calculator.Mode.Calc
         public static INumericData MULT_PERCENT_PS(INumericData[] arr)
         {
             NumericHelper.TryConvertToFraction(arr[LEFT], arr[RIGHT], NumDecimal.Create(100.0), out INumericData dLeft, out INumericData dRight, out INumericData dConst);
-            NumericData work = dConst.Add(dRight).Multiply(dLeft).Divide(dConst);
+            INumericData work = dConst.Add(dRight).Multiply(dLeft).Divide(dConst);
             return (NumDecimal)work.Data;
         }
         // (C - B) * A / C
         public static INumericData MULT_PERCENT_MS(INumericData[] arr)
         {
             NumericHelper.TryConvertToFraction(arr[LEFT], arr[RIGHT], NumDecimal.Create(100.0), out INumericData dLeft, out INumericData dRight, out INumericData dConst);
-            NumericData work = dConst.Subtract(dRight).Multiply(dLeft).Divide(dConst);
+            INumericData work = dConst.Subtract(dRight).Multiply(dLeft).Divide(dConst);
             return (NumDecimal)work.Data;
         }
     }

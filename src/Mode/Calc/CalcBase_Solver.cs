@@ -1,7 +1,3 @@
-using Calculator.Database;
-using Calculator.Exp;
-using Calculator.Misc;
-using Calculator.View;
 using System.Collections.Generic;
 
 namespace Calculator.Mode.Calc

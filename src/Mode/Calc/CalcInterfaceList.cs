@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Numerics;
-using Calculator.Numeric;
-using Calculator.Help;
 
 namespace Calculator.Mode.Calc
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Calculator.Numeric;
 
 namespace Calculator.Mode.Calc
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Calculator.TypeShared;
 
 
 namespace Calculator.Mode.Calc {
@@ -48,7 +47,7 @@ namespace Calculator.Mode.Calc {
 		/// Falls back to the not-available display when the current state has no entries.
 		/// </summary>
 		public IList<E_BLOCK_ITEM> PromptDisplay { get {
-				var ret = IKeyShared.NOT_AVAILABLE_DISP;
+				IList<E_BLOCK_ITEM> ret = IKeyShared.NOT_AVAILABLE_DISP;
 				if (IsSafeToDispPrompt()) switch (m_stat) {
 					case E_PROMPT_STAT.SINGLE: ret = m_dataSingle.PromptDisplay; break;
 					case E_PROMPT_STAT.LIST: ret = m_dataLst.PromptDisplay; break;

@@ -1,5 +1,3 @@
-using Calculator.Database;
-using Calculator.View;
 using System;
 using System.Collections.Generic;
 

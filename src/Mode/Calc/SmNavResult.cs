@@ -69,7 +69,7 @@ namespace Calculator.Mode.Calc
         {
             // The mode is restored before SetToMode, so the mode is re-applied with the restored
             // receiver.
-            m_mode.ComeBackToThisMode();
+            m_mode.ComeBackToThisMode(null);
             m_mode.SetToMode();
         }
         protected void UpdateInputOnDisplay()

@@ -92,7 +92,7 @@ namespace Calculator.Mode.Calc
 
             if (isCompleteExit)
             {
-                m_mode.ComeBackToThisMode();
+                m_mode.ComeBackToThisMode(null);
             }
             else
             {

@@ -445,7 +445,7 @@ namespace Calculator.Mode.Calc
 
                         if (!m_map.IsInputKeyMatch(lastOperator.InputKey, E_KEY_SHARED_SIMPLE.PARENTHESIS_A))
                         {
-                            if (m_modeKeyData.GetOrder(lastOperator.InputKey) > m_modeKeyData.GetOrder(item) || m_modeKeyData.GetOrder(lastOperator.InputKey) == m_modeKeyData.GetOrder(item) && m_modeKeyData.GetAssoc(item) == E_KEY_ASSOCIATIVITY.LEFT)
+                            if (m_modeKeyData.GetOrder(lastOperator.InputKey) > m_modeKeyData.GetOrder(item) || m_modeKeyData.GetOrder(lastOperator.InputKey) == m_modeKeyData.GetOrder(item) && m_modeKeyData.GetAssoc(item) == E_KEY_ASSOC.LEFT)
                             {
                                 m_lstPostfix.Add(lastOperator);
                                 m_stkOperator.Pop();

@@ -1,5 +1,3 @@
-using Calculator.Help;
-using Calculator.Numeric;
 using System.Numerics;
 
 namespace Calculator.Mode.Calc.BaseN

@@ -1,6 +1,4 @@
-using Calculator.Help;
 using Calculator.Mode.Calc.BaseN;
-using Calculator.Numeric;
 
 namespace Calculator.Mode.Calc.Comp
 {

@@ -136,7 +136,7 @@ namespace Calculator.Mode.Calc.Complx
             {
                 switch (m_complxForceForm)
                 {
-                    case E_COMPLX_FORCE_FORM.DECLARED_SETTING:
+                    case E_COMPLX_FORCE_FORM.NONE:
                         return DataLoader.IsDispComplxPolarForm;
                     case E_COMPLX_FORCE_FORM.POLAR:
                         return true;

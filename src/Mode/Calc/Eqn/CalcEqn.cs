@@ -1,4 +1,3 @@
-using Calculator.Db.Manager;
 using Calculator.Mode.Calc.Complx;
 
 namespace Calculator.Mode.Calc.Eqn
@@ -44,7 +43,7 @@ internal abstract class CalcEqn : CalcBase
     {
         // Uses the complex data manager with the Comp key map and data, so coefficients and roots
         // can carry an imaginary part.
-        m_dataManagerRaw = new CalcComplx_DataManager(Calc.Comp.IKey.Map, Calc.Comp.IKey.Data);
+        m_dataManagerRaw = new CalcComplx_DataManager(Comp.IKey.Map, Comp.IKey.Data);
         dataManager = m_dataManagerRaw;
         
         CalcEqn_InputReceiver _inpReceiver = new CalcEqn_InputReceiver(this);

@@ -18,7 +18,7 @@ internal class CalcEqnD2 : CalcEqnD
         INumericData _X1, _X2;
         // The return value is the number of distinct roots; 1 means a single root shown as X, and
         // 0 or anything unexpected is treated as no root.
-        switch(CalcEqn_Math.SolveD2(_a, _b, _c, isApplyRootValidityCheck: true, out _X1, out _X2))
+        switch(CalcEqn_Math.SolveD2(_a, _b, _c, isAllowImRoot: true, out _X1, out _X2))
         {
             case 1:
             {

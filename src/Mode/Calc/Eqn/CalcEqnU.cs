@@ -39,30 +39,30 @@ internal partial class UnknownsSolver
     
     private byte CheckConsistency()
     {
-        double _temp;
+        bool _isAllZero;
         int _iLen = m_matrix.GetLength(0);
         
         for(int i = 0; i < _iLen; i++)
         {
-            _temp = 0;
+            _isAllZero = true;
             
             int j;
             // After the inner loop j equals _iLen, so m_matrix[i, j] is the constant column of row
             // i.
             for(j = 0; j < _iLen; j++)
             {
-                _temp = _temp + m_matrix[i, j].DecimalData;
+                _isAllZero = _isAllZero && SS.IsEqual(m_matrix[i, j].DecimalData, 0);
             }
 
-            // A row whose coefficient sum equals its constant is reported as infinite solutions;
-            // otherwise the system is reported as having none.
-            if(SS.IsEqual(_temp, m_matrix[i, j].DecimalData))
+            // Only a row whose coefficients are all zero decides: with a non-zero constant the
+            // system has no solution; if no such row has one, it has infinitely many.
+            if(_isAllZero && !SS.IsEqual(m_matrix[i, j].DecimalData, 0))
             {
-                return FLAG_INFINITE_SOLUTION;
+                return FLAG_NO_SOLUTION;
             }
         }
 
-        return FLAG_NO_SOLUTION;
+        return FLAG_INFINITE_SOLUTION;
     }
     
     private void ApplyArrRoot()

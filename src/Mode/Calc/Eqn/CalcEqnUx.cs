@@ -205,7 +205,7 @@ namespace Calculator.Mode.Calc.Eqn
 
         protected override void InitDataAndDispManager(out CalcBase_DataManager dataManager, out IInputReceiver defaultInpReceiver, out ICalcSolver solver) 
         {
-            dataManager = new CalcBase_DataManager(IKey.Map, IKey.Data);
+            dataManager = new CalcBase_DataManager(Comp.IKey.Map, Comp.IKey.Data);
             defaultInpReceiver = new CalcEqnUx_InputReceiver(this);
             solver = new CalcBase_Solver(this);
 

@@ -396,11 +396,11 @@ namespace Calculator.Mode.Calc.Stat
         {
             switch (item.IdNum)
             {
-                case E_NUMBER_TYPE.VIP_VAR:
+                case StatCommon.ID_NUM_VIP_VAR:
                     {
                         return SS.GetVar(this.m_arrVipVar, (int)item.ExtraInfo);
                     }
-                case E_NUMBER_TYPE.STAT_VAR:
+                case StatCommon.ID_NUM_STAT_VAR:
                     {
                         return this.GetNumVar_StatVar(item.ExtraInfo);
                     }

@@ -11,7 +11,7 @@ namespace Calculator.Mode.Calc.Stat
             bool isx = (idx == 0);
             INumericData n = helper.GetSolveStatCrtData(E_SOLVE_STAT_CRT_DATA.N_COUNT);
             return SMathBasic.ROOT_SQUARE(SMathBasic.DIV(
-                helper.GetSolveStatCrtData(isx ? E_SOLVE_STAT_CRT_DATA.X_ARITHMETIC_VAR : E_SOLVE_STAT_CRT_DATA.Y_ARITHMETIC_VAR)
+                helper.GetSolveStatCrtData(isx ? E_SOLVE_STAT_CRT_DATA.X_TOP_VARIANCE : E_SOLVE_STAT_CRT_DATA.Y_TOP_VARIANCE)
                 , SMathBasic.SUBTRACT(n, NumDecimal.One) // n-1
             ));
         }
@@ -24,7 +24,7 @@ namespace Calculator.Mode.Calc.Stat
             bool isx = (idx == 0);
             INumericData n = helper.GetSolveStatCrtData(E_SOLVE_STAT_CRT_DATA.N_COUNT);
             return SMathBasic.ROOT_SQUARE(SMathBasic.DIV(
-                helper.GetSolveStatCrtData(isx ? E_SOLVE_STAT_CRT_DATA.X_ARITHMETIC_VAR : E_SOLVE_STAT_CRT_DATA.Y_ARITHMETIC_VAR)
+                helper.GetSolveStatCrtData(isx ? E_SOLVE_STAT_CRT_DATA.X_TOP_VARIANCE : E_SOLVE_STAT_CRT_DATA.Y_TOP_VARIANCE)
                 , n
             ));
         }

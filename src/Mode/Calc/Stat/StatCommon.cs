@@ -1038,7 +1038,7 @@ namespace Calculator.Mode.Calc.Stat
         {
             // The array size of 9 must cover every E_COMMON_MENU_DISP value used as an index.
             s_arrCommonMenuDisp = new DispMenuData[9];
-            s_arrCommonMenuDisp[(int)E_COMMON_MENU_DISP.MENU_0_STAT] = new DispMenuData(
+            s_arrCommonMenuDisp[(int)E_COMMON_MENU_DISP.SUM_X] = new DispMenuData(
                              InpDataShared.GenArrBlock(new E_BLOCK_ITEM[]
                              {
                                  E_BLOCK_ITEM.LTR_SP_SIGMA_SUM, E_BLOCK_ITEM.LTR_LWC_X, E_BLOCK_ITEM.SM_SS_TWO, E_BLOCK_ITEM.EMPTY,
@@ -1048,7 +1048,7 @@ namespace Calculator.Mode.Calc.Stat
                              );
 
 
-            s_arrCommonMenuDisp[(int)E_COMMON_MENU_DISP.MENU_1_STAT] = new DispMenuData(InpDataShared.GenArrBlock(
+            s_arrCommonMenuDisp[(int)E_COMMON_MENU_DISP.SUM_Y] = new DispMenuData(InpDataShared.GenArrBlock(
                              new E_BLOCK_ITEM[]
                              {
                                  E_BLOCK_ITEM.LTR_SP_SIGMA_SUM, E_BLOCK_ITEM.LTR_LWC_Y, E_BLOCK_ITEM.SM_SS_TWO, E_BLOCK_ITEM.EMPTY,
@@ -1057,7 +1057,7 @@ namespace Calculator.Mode.Calc.Stat
 
 
             //======================================================
-            s_arrCommonMenuDisp[(int)E_COMMON_MENU_DISP.MENU_2_SUM_REG_TYPE2] = new DispMenuData(InpDataShared.GenArrBlock(
+            s_arrCommonMenuDisp[(int)E_COMMON_MENU_DISP.SUM_REG_TYPE2] = new DispMenuData(InpDataShared.GenArrBlock(
                              new E_BLOCK_ITEM[]
                              {
                                  E_BLOCK_ITEM.LTR_SP_SIGMA_SUM, E_BLOCK_ITEM.LTR_LWC_X, E_BLOCK_ITEM.SM_SS_THREE, E_BLOCK_ITEM.EMPTY,
@@ -1067,7 +1067,7 @@ namespace Calculator.Mode.Calc.Stat
 
             //======================================================
 
-            s_arrCommonMenuDisp[(int)E_COMMON_MENU_DISP.MENU_3_SD_X] = new DispMenuData(
+            s_arrCommonMenuDisp[(int)E_COMMON_MENU_DISP.SD_X] = new DispMenuData(
                                InpDataShared.GenArrBlock(new E_BLOCK_ITEM[] {
                                      E_BLOCK_ITEM.LTR_SP_XBAR, E_BLOCK_ITEM.EMPTY, E_BLOCK_ITEM.EMPTY,
                                      E_BLOCK_ITEM.LTR_LWC_X, E_BLOCK_ITEM.LTR_SP_SIGMA, E_BLOCK_ITEM.LTR_LWC_N, E_BLOCK_ITEM.EMPTY,
@@ -1076,7 +1076,7 @@ namespace Calculator.Mode.Calc.Stat
                              InpDataShared.ArrDigit123_23
                              );
 
-            s_arrCommonMenuDisp[(int)E_COMMON_MENU_DISP.MENU_4_SD_Y] = new DispMenuData(
+            s_arrCommonMenuDisp[(int)E_COMMON_MENU_DISP.SD_Y] = new DispMenuData(
                             InpDataShared.GenArrBlock(new E_BLOCK_ITEM[] {
                                     E_BLOCK_ITEM.LTR_SP_YBAR, E_BLOCK_ITEM.EMPTY, E_BLOCK_ITEM.EMPTY,
                                     E_BLOCK_ITEM.LTR_LWC_Y, E_BLOCK_ITEM.LTR_SP_SIGMA, E_BLOCK_ITEM.LTR_LWC_N, E_BLOCK_ITEM.EMPTY,
@@ -1084,20 +1084,20 @@ namespace Calculator.Mode.Calc.Stat
                             }),
                             InpDataShared.ArrDigit123_23);
             //======================================================
-            s_arrCommonMenuDisp[(int)E_COMMON_MENU_DISP.MENU_5_REG_TYPE1_COEFF] = new DispMenuData(
+            s_arrCommonMenuDisp[(int)E_COMMON_MENU_DISP.REG_TYPE1_COEFF] = new DispMenuData(
                             InpDataShared.GenArrBlock(new E_BLOCK_ITEM[] {
                                    E_BLOCK_ITEM.LTR_TINY_UPC_A, E_BLOCK_ITEM.EMPTY, E_BLOCK_ITEM.EMPTY,
                                    E_BLOCK_ITEM.LTR_TINY_UPC_B, E_BLOCK_ITEM.EMPTY, E_BLOCK_ITEM.EMPTY, E_BLOCK_ITEM.EMPTY, E_BLOCK_ITEM.LTR_LWC_R}),
                             InpDataShared.ArrDigit123_22);
 
-            s_arrCommonMenuDisp[(int)E_COMMON_MENU_DISP.MENU_6_REG_TYPE1_EST] = new DispMenuData(
+            s_arrCommonMenuDisp[(int)E_COMMON_MENU_DISP.REG_TYPE1_EST] = new DispMenuData(
                             InpDataShared.GenArrBlock(new E_BLOCK_ITEM[] {
                                              E_BLOCK_ITEM.LTR_SP_CIRCFLX_X, E_BLOCK_ITEM.EMPTY, E_BLOCK_ITEM.EMPTY, E_BLOCK_ITEM.LTR_SP_CIRCFLX_Y
                             }),
                             InpDataShared.ArrDigit12_2
                             );
             //======================================================
-            s_arrCommonMenuDisp[(int)E_COMMON_MENU_DISP.MENU_7_REG_TYPE2_COEFF] = new DispMenuData(
+            s_arrCommonMenuDisp[(int)E_COMMON_MENU_DISP.REG_TYPE2_COEFF] = new DispMenuData(
                             InpDataShared.GenArrBlock(new E_BLOCK_ITEM[] {
                                    E_BLOCK_ITEM.LTR_TINY_UPC_A, E_BLOCK_ITEM.EMPTY, E_BLOCK_ITEM.EMPTY,
                                    E_BLOCK_ITEM.LTR_TINY_UPC_B, E_BLOCK_ITEM.EMPTY, E_BLOCK_ITEM.EMPTY, E_BLOCK_ITEM.EMPTY, E_BLOCK_ITEM.LTR_TINY_UPC_C
@@ -1105,7 +1105,7 @@ namespace Calculator.Mode.Calc.Stat
                              InpDataShared.ArrDigit123_22);
 
 
-            s_arrCommonMenuDisp[(int)E_COMMON_MENU_DISP.MENU_8_REG_TYPE2_EST] = new DispMenuData(
+            s_arrCommonMenuDisp[(int)E_COMMON_MENU_DISP.REG_TYPE2_EST] = new DispMenuData(
                             InpDataShared.GenArrBlock(new E_BLOCK_ITEM[] {
                                        E_BLOCK_ITEM.LTR_SP_CIRCFLX_X, E_BLOCK_ITEM.SM_SUBS_1, E_BLOCK_ITEM.EMPTY, E_BLOCK_ITEM.LTR_SP_CIRCFLX_X,
                                        E_BLOCK_ITEM.SM_SUBS_2, E_BLOCK_ITEM.EMPTY, E_BLOCK_ITEM.EMPTY, E_BLOCK_ITEM.LTR_SP_CIRCFLX_Y

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Calculator.Mode.Calc.CalcContextMenu;
-using Calculator.Utility;
+using CalcContextMenu;
 
 namespace Calculator.Mode.Calc.Dim.Matrix
 {

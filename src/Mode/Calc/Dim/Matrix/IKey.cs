@@ -1,4 +1,3 @@
-using Calculator.Mode.Calc.Trace;
 using System;
 using System.Collections.Generic;
 using System.Numerics;

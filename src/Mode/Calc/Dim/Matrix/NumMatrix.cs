@@ -1,4 +1,3 @@
-using Calculator.Mode.Calc.Trace;
 using System.Text;
 
 namespace Calculator.Mode.Calc.Dim.Matrix

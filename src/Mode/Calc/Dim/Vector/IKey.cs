@@ -191,7 +191,7 @@ namespace Calculator.Mode.Calc.Dim.Vector
         /// </summary>
         static bool FUNC_RND_FUNC(FuncWithArgHelper helper, FuncWithArgFormula data)
         {
-            if (!helper.GetFuncRndArgs(data, out var value, out int idx))
+            if (!SFuncWithArgHelper.GetFuncRndArgs(helper, data, out var value, out int idx))
             {
                 return false;
             }
@@ -223,17 +223,17 @@ namespace Calculator.Mode.Calc.Dim.Vector
         static bool GetFuncDimArgs(FuncWithArgHelper helper, FuncWithArgFormula data, out int n)
         {
             n = 0;
-            if (!helper.GetFuncArgs_OneArgIsExpression(
+            if (!SFuncWithArgHelper.GetFuncArgs_OneArgIsExpression(helper,
                 data,
-                expectCountMin: 2, expectCountMax: 2, argErrorMsgWrongCount: "Dim(n, eXpression) | e.g.: Dim(7, X + Ran#)",
+                minArgCount: 2, maxArgCount: 2, szSyntaxRemind: "Dim(n, eXpression) | e.g.: Dim(7, X + Ran#)",
                 out var arrValue,
-                idxArgWhereExpression: 1
+                idxExpression: 1
             ))
             {
                 return false;
             }
 
-            if (!helper.ValiddateArgIntRange(data.ArrArgErrorPos[0], arrValue[0].DecimalData, vmin: 1, vmax: DimCommon.VECTOR_LENGTH_MAX, out n))
+            if (!SFuncWithArgHelper.ValiddateArgIntRange(helper, data.ArrArgErrorPos[0], arrValue[0].DecimalData, min: 1, max: DimCommon.VECTOR_LENGTH_MAX, out n))
             {
                 return false;
             }
@@ -318,9 +318,9 @@ namespace Calculator.Mode.Calc.Dim.Vector
             switch (btn)
             {
                 case E_BTN_HARD.BTN_G0_NUM1:
-                    MenuPage.PushInputKeySimple(menu, E_KEY_SIMPLE.Z_DOT); break;
+                    MenuPage.PushInputKeySimple(menu, E_KEY_SIMPLE.Z_DOT, null); break;
                 case E_BTN_HARD.BTN_G0_NUM2:
-                    MenuPage.PushInputKeySimple(menu, E_KEY_SIMPLE.Z_DIM_FUNC); break;
+                    MenuPage.PushInputKeySimple(menu, E_KEY_SIMPLE.Z_DIM_FUNC, null); break;
             }
         }
 

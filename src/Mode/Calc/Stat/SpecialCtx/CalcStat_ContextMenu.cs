@@ -1,6 +1,5 @@
 using System;
 
-using Calculator.Db.Manager;
 
 using CalcContextMenu;
 
@@ -42,12 +41,12 @@ internal static class CalcStat_ContextMenu
     
     private static void PasteDatabase()
     {
-        ContextMenuMain.ContextPaste(PASTE_DATABASE, StatCommon.CrtMode.PasteDatabase, reportOK: true);
+        ContextMenuMain.ContextPaste(PASTE_DATABASE, StatCommon.CrtMode.PasteDatabase, isNormallyNotifyUser: true);
     }
     
     private static void PasteAppendDatabase()
     {
-        ContextMenuMain.ContextPaste(PASTE_APPEND_DATABASE, StatCommon.CrtMode.PasteAppendDatabase, reportOK: true);
+        ContextMenuMain.ContextPaste(PASTE_APPEND_DATABASE, StatCommon.CrtMode.PasteAppendDatabase, isNormallyNotifyUser: true);
     }
     #endregion
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Calculator.Sm;
 
 namespace Calculator.Mode.Calc.Stat.Reg.Type1
 {
