@@ -220,7 +220,7 @@ namespace Phone
         {
             var builder = new StringBuilder();
             if (IsShown("disp_g2_cvNum_minus")) builder.Append('-');
-            for (int i = 10; i >= 1; i--)
+            for (int i = 1; i <= 10; i++)
             {
                 builder.Append(DigitCell($"disp_g2_cvNum_{i:00}"));
                 var comma = m_page.FindByName<ContentView>($"disp_g2_cvNumComma_{i:00}");
@@ -234,8 +234,7 @@ namespace Phone
             if (IsShown("disp_g2_x10"))
             {
                 text += " x10^" + (IsShown("disp_g2_x10_minus") ? "-" : "");
-                for (int i = 3; i >= 1; i--) text += DigitCell($"disp_g2_x10_cvNum{i:00}");
-                text = text.TrimEnd();
+                for (int i = 1; i <= 3; i++) text += DigitCell($"disp_g2_x10_cvNum{i:00}").ToString().Trim();
             }
             if (IsShown("disp_g2_ang")) text = "∠ " + text;
             if (IsShown("disp_g2_i")) text += " i";
