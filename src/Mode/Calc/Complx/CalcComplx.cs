@@ -166,8 +166,8 @@ namespace Calculator.Mode.Calc.Complx
         /// </summary>
         public void ToggleIsShowImaginaryResult()
         {
-            // The manual flag follows the toggle, so later results keep the user's choice through
-            // AutoSetIsShowImaginaryResult.
+            // The manual flag follows the toggle, so a redraw of the same result keeps the user's
+            // choice through AutoSetIsShowImaginaryResult; a new result clears it.
             m_isShowImaginaryResultAuto = !m_isShowImaginaryResultAuto;
             m_isShowImaginaryResultManual = m_isShowImaginaryResultAuto;
         }
@@ -175,6 +175,7 @@ namespace Calculator.Mode.Calc.Complx
         protected override void SetNumResult(INumericData value)
         {
             base.SetNumResult(value);
+            m_isShowImaginaryResultManual = false;
             // The polar form is worked out from the result each time it is set, so NumResultPolar
             // always matches NumResult.
             m_numResultPolar = SMathBasicComplex.ConvertRectToPolar(NumResult);
