@@ -79,7 +79,7 @@ namespace Calculator.Mode.Calc
             array[++idx] = 376.730313668;
             array[++idx] = 273.15;
             array[++idx] = 6.6743e-11;
-            array[++idx] = 1.01325;
+            array[++idx] = 101325;
             s_arrConst = array;
         }
         private static void InitArrConvPrefx()

@@ -199,7 +199,7 @@ namespace Calculator.Mode.Calc
         {
             double dPow = 1.0 / arr[LEFT].DecimalData;
             NumericData data = NumericData.Circumflex(arr[RIGHT].Data, dPow);
-            return data.ToNumericForFractionPowered(arr[LEFT].Form);
+            return data.ToNumericForFractionPowered(arr[RIGHT].Form);
         }
 
         public static INumericData TEN_CIRCUMFLEX_X(INumericData[] arr) { return SMathBasic.TEN_CIRCUMFLEX_X(arr[LEFT]); }
