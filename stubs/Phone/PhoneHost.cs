@@ -236,6 +236,12 @@ namespace Phone
                 text += " x10^" + (IsShown("disp_g2_x10_minus") ? "-" : "");
                 for (int i = 1; i <= 3; i++) text += DigitCell($"disp_g2_x10_cvNum{i:00}").ToString().Trim();
             }
+            else
+            {
+                // Without x10 the exponent cells may still hold marks (the BASE-N letter, a length).
+                string marks = string.Concat(Enumerable.Range(1, 3).Select(i => DigitCell($"disp_g2_x10_cvNum{i:00}"))).Trim();
+                if (marks.Length > 0) text += " " + marks;
+            }
             if (IsShown("disp_g2_ang")) text = "∠ " + text;
             if (IsShown("disp_g2_i")) text += " i";
             if (IsShown("disp_g2_disp")) text += " [Disp]";
