@@ -8,6 +8,7 @@ namespace Calculator.Tests
         private const string BaseN = "img_g1_mode img_g1_mode btn_g0_num3 btn_g1_x2 ";
         private const string Logic = "btn_g1_x_neg1 ";
         private const string Page = "dpad_btn_right ";
+        private const string TenBillion = "btn_g0_num1 btn_g0_num0 btn_g0_num0 btn_g0_num0 btn_g0_num0 btn_g0_num0 btn_g0_num0 btn_g0_num0 btn_g0_num0 btn_g0_num0 btn_g0_num0 ";
 
         private static string Digits(string number)
         {
@@ -62,6 +63,43 @@ namespace Calculator.Tests
             calc = BaseNKeypad(Digits("9223372036854775807") + "btn_g0_op_add btn_g0_num1 btn_g0_op_equal");
             Assert.Equal("Math ERROR", calc.Input.Trim());
             Assert.Equal("3. d", BaseNKeypad("btn_g0_num7 btn_g0_op_div btn_g0_num2 btn_g0_op_equal").Result);
+        }
+
+        [Theory]
+        [InlineData("btn_g0_num1 btn_g0_num0 btn_g0_num2 btn_g0_num3 btn_g0_op_equal btn_g1_log", "1111111111 b", "")]
+        [InlineData("btn_g0_num1 btn_g0_num0 btn_g0_num2 btn_g0_num4 btn_g0_op_equal btn_g1_log", "1000.0.00000 b11", "10000000000")]
+        [InlineData(Logic + Page + "btn_g0_num3 " + TenBillion + "btn_g0_op_equal btn_g1_circumflex", "FFFF._.41C00 H16", "FFFFFFFDABF41C00")]
+        [InlineData(Logic + Page + "btn_g0_num3 " + TenBillion + "btn_g0_op_equal", "-1. x10^d10", "-10,000,000,000")]
+        public void LongResultShowsCollapsedWithItsLengthAndInFullInAPopup(string keys, string result, string popup)
+        {
+            var calc = BaseNKeypad(keys);
+            Assert.Equal(result, calc.Result);
+            Assert.Equal(popup, calc.Phone.Popup());
+        }
+
+        [Fact]
+        public void SixteenHexDigitsReadAsTwosComplementAndASeventeenthOverflows()
+        {
+            string f16 = string.Concat(System.Linq.Enumerable.Repeat("btn_g1_tan ", 16));
+            var calc = BaseNKeypad("btn_g1_circumflex " + f16 + "btn_g0_op_equal btn_g1_x2");
+            Assert.Equal("-1. d", calc.Result);
+            calc = BaseNKeypad("btn_g1_circumflex " + f16 + "btn_g1_tan btn_g0_op_equal");
+            Assert.Equal("Math ERROR", calc.Input.Trim());
+        }
+
+        [Fact]
+        public void HexLetterInDecimalIsASyntaxError()
+        {
+            Assert.Equal("Syntax ERROR", BaseNKeypad("btn_g1_minus btn_g0_op_equal").Input.Trim());
+        }
+
+        [Theory]
+        [InlineData("btn_g0_num2 btn_g0_dot btn_g0_num6 btn_g0_num4")]
+        [InlineData("btn_g0_num1 " + Logic + Page + Page + Page + "btn_g0_num1 btn_g0_num6 btn_g0_num4")]
+        [InlineData("btn_g0_num1 btn_g0_op_div btn_g0_num0")]
+        public void OutOfRangeOperationsGiveMathError(string keys)
+        {
+            Assert.Equal("Math ERROR", BaseNKeypad(keys + " btn_g0_op_equal").Input.Trim());
         }
     }
 }
