@@ -139,7 +139,7 @@ namespace Calculator.Mode.Calc {
             if (m_data.CreatePostfix(m_mainFormula)) {
                 // Special solve types rewrite the postfix expression, and that rewrite can fail on
                 // its own.
-                if (solveType != E_SOLVE_TYPE.NONE && !m_map.IsSpecialInputKeyExecuteSpecialSolve(solveType)) {
+                if (!m_map.IsSpecialInputKeyExecuteSpecialSolve(solveType)) {
 
                     if (m_data.ChangePostfixForSolveType(solveType, m_smFollowUp.EnterThisMode)) {
                         isPostfixCreated = true;
