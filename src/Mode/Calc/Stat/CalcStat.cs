@@ -49,8 +49,10 @@ namespace Calculator.Mode.Calc.Stat {
             for (int i = 0; i < cnt; ++i) {
                 builder.Append(StatCommon.MSG_STAT_VAR(lstStatVar[i]));
                 builder.Append(": ");
-                builder.Append(RawNumStrConverter.ToString_DisplayFloat(
-                    m_dataManagerRaw.GetStatVar(lstStatVar[i]).DecimalData));
+                // Read as the key reads it, so a coefficient solved in transformed form (ln A in
+                // Exp and Pwr) is shown converted back (A).
+                builder.Append(RawNumStrConverter.ToString_DisplayFloat(m_dataManagerRaw.GetNumVar(
+                    NumberTypeDataManagerExtraInfo.Create(StatCommon.ID_NUM_STAT_VAR, m_dataManagerRaw.MapStatVar[lstStatVar[i]])).DecimalData));
                 builder.AppendLine();
             }
             if (builder.Length > 0) { m_tallenixUI.TriggerPopupLongReport(builder.ToString()); }

@@ -594,7 +594,9 @@ namespace Calculator.Mode.Calc.Stat
             }
 
             // データをクリアして、データを設定
-            SS.AssignArray1DWithValue(m_dataManagerRaw.ArrNum, NumDecimal.Zero);
+            // The dummy point has frequency 0, so it adds nothing; its values are 1, not 0, so that
+            // ln and 1/x stay defined in the Log, Exp, Pwr and Inv modes.
+            SS.AssignArray1DWithValue(m_dataManagerRaw.ArrNum, NumDecimal.One);
             m_dataManagerRaw.NumFreq = NumDecimal.Zero;
 
             m_statSolveHelper.SetupSolve(true);

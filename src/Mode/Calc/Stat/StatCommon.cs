@@ -890,8 +890,9 @@ namespace Calculator.Mode.Calc.Stat
 
         /// <summary>
         /// Looks up the table entry for |value|, so the caller must apply the sign itself. The
-        /// index is |value| truncated to hundredths, with no rounding or interpolation. For
-        /// example, 1.239 gives index 123, the entry for 1.23.
+        /// index is |value| truncated to hundredths, with no interpolation. For example, 1.239
+        /// gives index 123, the entry for 1.23; z*100 is first rounded to 9 places so that 0.29
+        /// (28.999... in binary) gives index 29.
         /// </summary>
         static double LookUpStdNormDistrTable(double value)
         {
@@ -906,7 +907,7 @@ namespace Calculator.Mode.Calc.Stat
 
 
 
-            var index = (int)(z * 100);
+            var index = (int)Math.Round(z * 100, 9);
             // This second guard covers an index past the last entry when z is at most 4.1, which
             // also returns 1. Changing the 4.1 cut-off or the table length changes which branch
             // handles large z.
@@ -1420,7 +1421,7 @@ namespace Calculator.Mode.Calc.Stat
         /// They are indexed by LookUpStdNormDistrTable.
         /// </summary>
         static double[] s_arrStdNrmDistrTable = new double[] { 0.5, 0.50399, 0.50798, 0.51197, 0.51595, 0.51994, 0.52392,
-        0.5279, 0.53188, 0.53586, 0.53983, 0.5438, 0.54776, 0.55172, 0.55567, 0.55962, 0.5636, 0.56749, 0.57142,
+        0.5279, 0.53188, 0.53586, 0.53983, 0.5438, 0.54776, 0.55172, 0.55567, 0.55962, 0.56356, 0.56749, 0.57142,
         0.57535, 0.57926, 0.58317, 0.58706, 0.59095, 0.59483, 0.59871, 0.60257, 0.60642, 0.61026, 0.61409, 0.61791,
         0.62172, 0.62552, 0.6293, 0.63307, 0.63683, 0.64058, 0.64431, 0.64803, 0.65173, 0.65542, 0.6591, 0.66276,
         0.6664, 0.67003, 0.67364, 0.67724, 0.68082, 0.68439, 0.68793, 0.69146, 0.69497, 0.69847, 0.70194, 0.7054,
