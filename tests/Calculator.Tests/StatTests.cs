@@ -205,6 +205,17 @@ namespace Calculator.Tests
         }
 
         [Fact]
+        public void PasteAppendAddsEachEntryWithItsFrequency()
+        {
+            var calc = new Keypad().Type(SD + SD_DATA);
+            calc.Phone.Clipboard.Text = "7;8:2;";
+            calc.Type("btn_invisible 5 3");
+            Assert.Contains("Pasted!", calc.LastReport);
+            Assert.Equal("8.", calc.Type("1 " + SSUM + "btn_g0_num3" + EQ).Result);
+            Assert.Equal("37.", calc.Type(SSUM + "btn_g0_num2" + EQ).Result);
+        }
+
+        [Fact]
         public void PasteOfTextThatIsNoDatabaseChangesNothing()
         {
             var calc = new Keypad().Type(SD + SD_DATA);
