@@ -113,11 +113,9 @@ namespace Calculator {
 
             s_arrSettingsValue = new int[6];
             for (int i = 0; i < s_arrSettingsKey.Length; i++) {
-                if (TryLoadData(s_arrSettingsKey[i], out mode)) {
-                    // A stored value that SetSettings rejects leaves the field at its type default
-                    // rather than the listed default.
-                    SetSettings((E_SETTINGS)i, mode);
-                } else {
+                // A missing value, or a stored value that SetSettings rejects, takes the listed
+                // default.
+                if (!TryLoadData(s_arrSettingsKey[i], out mode) || !SetSettings((E_SETTINGS)i, mode)) {
                     SetSettings((E_SETTINGS)i, s_arrSettingsDefaultValue[i]);
                 }
             }
