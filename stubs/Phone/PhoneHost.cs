@@ -295,7 +295,8 @@ namespace Phone
         {
             var builder = new StringBuilder();
             if (IsLogoShown) builder.Append("[logo]\n");
-            if (TableShown != null) builder.Append($"[table: {TableShown}; keys hidden]\n");
+            if (TableShown != null) builder.Append($"[table: {TableShown}]\n");
+            if (!IsKeypadShown) builder.Append("[keys hidden]\n");
             builder.Append("indicators: ").Append(Indicators()).Append('\n');
             foreach (var row in InputDots()) builder.Append("  ").Append(row).Append('\n');
             builder.Append("result: ").Append(ResultLine()).Append('\n');
