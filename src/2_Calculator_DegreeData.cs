@@ -605,8 +605,8 @@ namespace Calculator
             }
             double hour = absVal - item.m_minute * TO_MINUTE - item.m_second * TO_SECOND;
             // Whole part is what is left after rounded minutes and seconds, then rounded to absorb
-            // floating noise.
-            item.m_hour = System.Math.Round(hour);
+            // floating noise; a tiny negative rest would round to -0, so the magnitude is kept.
+            item.m_hour = System.Math.Abs(System.Math.Round(hour));
             return !SSMath.IsMathError(item.m_hour);
         }
 

@@ -182,7 +182,8 @@ namespace Calculator {
             exp = 0;
             szDigit = String.Empty;
 
-            string data = num.ToString(format, s_ciCommon);
+            // -0.0 is formatted with its sign on some runtimes; a zero of either sign reads as 0.
+            string data = (num == 0 ? 0.0 : num).ToString(format, s_ciCommon);
             int e = data.IndexOf("E", StringComparison.OrdinalIgnoreCase);
             if (e == COMMON_CONST.IDX_INVALID) {
                 return false;

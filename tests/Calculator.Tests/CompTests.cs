@@ -242,5 +242,18 @@ namespace Calculator.Tests
         {
             Assert.Equal("101,325.", Run("btn_g1_const btn_g0_num4 btn_g0_num0 wait btn_g0_op_equal").Result);
         }
+
+        [Fact]
+        public void NegativeZeroResultShowsZero()
+        {
+            Assert.Equal("0.", Run("btn_g1_minus img_g1_shift btn_g0_exp btn_g0_op_mul btn_g0_num0 btn_g0_op_equal").Result);
+        }
+
+        [Fact]
+        public void FullResultSexagesimalHourBelowOneIsZero()
+        {
+            var calc = Run("btn_g0_num1 btn_g0_op_div btn_g0_num8 btn_g0_op_equal btn_invisible 1");
+            Assert.Contains("Sexagesimal:\n0° 7′ 30″", calc.LastReport.Replace("\r", ""));
+        }
     }
 }
