@@ -54,9 +54,14 @@ namespace Calculator
 		/// <summary>指定のポジションに挿入する</summary>
 		public void Insert(int idx,T item)
 		{
+			bool full = m_lst.Count >= m_count;
 			CheckRemoveBeforeAdd();
-			// Because the oldest item is removed first, idx refers to the list after that removal.
-			// An idx equal to the old Count goes out of range when the list is full.
+			// The oldest item is removed first, but idx refers to the list before that removal,
+			// so it is shifted down by one when an item was removed.
+			if(full && idx > 0)
+			{
+				idx--;
+			}
 			m_lst.Insert(idx,item);
 		}
 
