@@ -12,7 +12,7 @@ namespace Calculator.Tests
             ["="] = "btn_g0_op_equal", ["i"] = "btn_g1_eng", ["("] = "btn_g1_parenthesis_a", [")"] = "btn_g1_parenthesis_b",
             ["S"] = "img_g1_shift", ["(−)"] = "btn_g1_minus", [","] = "btn_g1_comma", ["√"] = "btn_g1_root",
             ["^"] = "btn_g1_circumflex", ["sin"] = "btn_g1_sin", ["log"] = "btn_g1_log", ["AC"] = "btn_g0a_ac",
-            ["MODE"] = "img_g1_mode", ["▶"] = "dpad_btn_right",
+            ["MODE"] = "img_g1_mode", ["▶"] = "dpad_btn_right", ["ALPHA"] = "img_g1_alpha", ["."] = "btn_g0_dot",
         };
 
         /// <summary>
@@ -67,6 +67,14 @@ namespace Calculator.Tests
         public void C4_RealOnlyFunctionOfComplexIsMathError()
         {
             Assert.Contains("Math ERROR", Cmplx("sin ( 1 + i ) =").Input);
+        }
+
+        [Fact]
+        public void RndRoundsHalvesOfBothPartsAwayFromZero()
+        {
+            var calc = Cmplx("ALPHA 0 2 . 5 + 0 . 5 i , 0 ) =");
+            Assert.Equal("3.", calc.Result);
+            Assert.Equal("1. i", calc.Type(Names("S =")).Result);
         }
 
         [Theory]

@@ -343,16 +343,16 @@ namespace Calculator.Mode.Calc.Complx
 			// gives 1.3 + 3.1i.
 			if (SMathBasicComplex.IsReallyComplex(valueF1))
 			{
-				// Math.Round on a double uses banker's rounding by default, so 0.125 rounded to 2
-				// digits gives 0.12.
+				// Math.Round is told to round halves away from zero, so 0.125 rounded to 2
+				// digits gives 0.13.
 				resultData = NumComplex.CreateComplex(
-					NumDecimal.Create(System.Math.Round(valueF1.Real.DecimalData, digitF2)),
-					NumDecimal.Create(System.Math.Round(valueF1.Imaginary.DecimalData, digitF2))
+					NumDecimal.Create(System.Math.Round(valueF1.Real.DecimalData, digitF2, System.MidpointRounding.AwayFromZero)),
+					NumDecimal.Create(System.Math.Round(valueF1.Imaginary.DecimalData, digitF2, System.MidpointRounding.AwayFromZero))
 				);
 			}
 			else
 			{
-				resultData = NumDecimal.Create(System.Math.Round(valueF1.DecimalData, digitF2));
+				resultData = NumDecimal.Create(System.Math.Round(valueF1.DecimalData, digitF2, System.MidpointRounding.AwayFromZero));
 			}
 			helper.SetResult(resultData);
 			return true;
