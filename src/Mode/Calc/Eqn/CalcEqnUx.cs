@@ -136,10 +136,10 @@ namespace Calculator.Mode.Calc.Eqn
         private bool SetupUnknownsAfterPrompting(bool isStoreHistory) 
         {
             var valueRaw = m_promptDim.GetPromptValue(PROMPT_IDX_UNKNOWNS_X).DecimalData;
-            // The entry is truncated to an int and then clamped. For example, 25.7 becomes 25 and
-            // then 20 (limiter on); the differing raw value triggers the popup and the prompt is
-            // rewritten to 20.
-            var value = SSMath.Clamp((int) valueRaw, MIN_UNKNOWNS_X, MAX_UNKNOWNS_X);
+            // The entry is clamped and then truncated to an int, so a count beyond the int range
+            // is never cast. For example, 25.7 becomes 20 (limiter on); the differing raw value
+            // triggers the popup and the prompt is rewritten to 20.
+            var value = (int) SSMath.Clamp(valueRaw, MIN_UNKNOWNS_X, MAX_UNKNOWNS_X);
             if (valueRaw - value != 0) 
             {
                 m_tallenixUI.TriggerPopupMsg(string.Format("X = {2} → {3} (X∈[{0}, {1}])", MIN_UNKNOWNS_X, MAX_UNKNOWNS_X, valueRaw, value));
