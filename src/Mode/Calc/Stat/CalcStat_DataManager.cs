@@ -385,7 +385,7 @@ namespace Calculator.Mode.Calc.Stat
         private INumericData GetNumVar_StatVar(object idx)
         {
             var value = SS.GetVar(this.m_arrStatVar, (int)idx);
-            if (this.m_def.IsStatVarInv((E_STAT_VAR_ALL)idx))
+            if (this.m_def.IsStatVarInv(this.InvMapStatVar[(int)idx]))
             {
                 return this.m_def.FuncInvForSolve(value, true);
             }
