@@ -210,7 +210,7 @@ namespace Calculator {
             // text, others get two decimals.
             if (0 == ResultTranslator.GetExpDispType(value, 0)) {
                 if (SS.IsConvertableToInt64(value)) {
-                    return ToString_DisplayInt((long)(value));
+                    return ((long)(value)).ToString("N0");
                 } else {
                     return value.ToString("N2");
                 }
