@@ -1124,7 +1124,7 @@ namespace Calculator
 
             // v------get fractional_digit
 
-            NumDecimal result = NumDecimal.Create(Math.Round(num.DecimalData, digit));
+            NumDecimal result = NumDecimal.Create(Math.Round(num.DecimalData, digit, MidpointRounding.AwayFromZero));
             helper.SetResult(result);
             // ^------get fractional_digit
 

@@ -107,6 +107,7 @@ namespace Calculator.Tests
         [InlineData("btn_g0_num7 img_g1_alpha btn_g0_op_div btn_g0_num3", "1.")]
         [InlineData("img_g1_alpha btn_g0_op_mul btn_g1_minus btn_g0_num2 btn_g0_dot btn_g0_num5", "-2.")]
         [InlineData("img_g1_alpha btn_g0_num0 btn_g0_num7 btn_g0_dot btn_g0_num7 btn_g0_num7 btn_g0_num7 btn_g1_comma btn_g0_num2 btn_g1_parenthesis_b", "7.78")]
+        [InlineData("img_g1_alpha btn_g0_num0 btn_g0_num0 btn_g0_dot btn_g0_num1 btn_g0_num2 btn_g0_num5 btn_g1_comma btn_g0_num2 btn_g1_parenthesis_b", "0.13")]
         public void B10_FactorialPermutationsAbsModIntRnd(string keys, string result)
         {
             Assert.Equal(result, Run(keys + " btn_g0_op_equal").Result);

@@ -246,14 +246,14 @@ namespace Calculator.Mode.Calc.Dim.Matrix
                 {
                     for (int j = 0; j < cols; j++)
                     {
-                        // Math.Round on a double uses banker's rounding, so Rnd(2.5, 0) gives 2.
-                        arrRes[i, j] = NumDecimal.Create(Math.Round(m[i, j].DecimalData, roundDec));
+                        // Halves round away from zero, so Rnd(2.5, 0) gives 3.
+                        arrRes[i, j] = NumDecimal.Create(Math.Round(m[i, j].DecimalData, roundDec, MidpointRounding.AwayFromZero));
                     }
                 }
                 result = NumMatrix.Create(arrRes);
             }
             else
-                result = NumDecimal.Create(Math.Round(arg.DecimalData, roundDec));
+                result = NumDecimal.Create(Math.Round(arg.DecimalData, roundDec, MidpointRounding.AwayFromZero));
 
             helper.SetResult(result);
             return true;

@@ -204,13 +204,13 @@ namespace Calculator.Mode.Calc.Dim.Vector
                 var arrCreate = new INumericData[len];
                 for (int i = 0; i < len; i++)
                 {
-                    arrCreate[i] = NumDecimal.Create(Math.Round(arrValue[i].DecimalData, idx));
+                    arrCreate[i] = NumDecimal.Create(Math.Round(arrValue[i].DecimalData, idx, MidpointRounding.AwayFromZero));
                 }
                 modified = NumVector.Create(arrCreate);
             }
             else
             {
-                modified = NumDecimal.Create(Math.Round(value.DecimalData, idx));
+                modified = NumDecimal.Create(Math.Round(value.DecimalData, idx, MidpointRounding.AwayFromZero));
             }
             helper.SetResult(modified);
             return true;
