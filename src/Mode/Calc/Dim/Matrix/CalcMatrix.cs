@@ -138,10 +138,10 @@ namespace Calculator.Mode.Calc.Dim.Matrix
 		protected override bool CreateVarAfterPrompting(bool isStoreHistory)
 		{
 			PromptCollection lstPrompt = m_dataManager.LstPrompt;
-			// Entered sizes are truncated to int and clamped to 1..MATRIX_LENGTH_MAX, so 0 or
+			// Entered sizes are clamped to 1..MATRIX_LENGTH_MAX and truncated to int, so 0 or
 			// negative input still makes a 1-wide dimension.
-			int row = SSMath.Clamp((int)lstPrompt.GetPromptValue(PROMPT_IDX_ROW).DecimalData, 1, DimCommon.MATRIX_LENGTH_MAX);
-			int col = SSMath.Clamp((int)lstPrompt.GetPromptValue(PROMPT_IDX_COL).DecimalData, 1, DimCommon.MATRIX_LENGTH_MAX);
+			int row = (int)SSMath.Clamp(lstPrompt.GetPromptValue(PROMPT_IDX_ROW).DecimalData, 1, DimCommon.MATRIX_LENGTH_MAX);
+			int col = (int)SSMath.Clamp(lstPrompt.GetPromptValue(PROMPT_IDX_COL).DecimalData, 1, DimCommon.MATRIX_LENGTH_MAX);
 			INumericData[,] arr = new INumericData[row, col];
 			// New arrays hold nulls; zero them before storing so every element is a number.
 			CalcMat_Math.ZeroAll(arr);

@@ -136,7 +136,7 @@ namespace Calculator.Mode.Calc.Dim.Vector
         {
             var tempFuncGetIntFromDecimal = m_dataManager.LstPrompt.GetPromptValue(PROMPT_IDX_COL);
             INumericData[] arrCreate = new INumericData[
-                    SSMath.Clamp((int)tempFuncGetIntFromDecimal.DecimalData, 1, DimCommon.VECTOR_LENGTH_MAX)
+                    (int)SSMath.Clamp(tempFuncGetIntFromDecimal.DecimalData, 1, DimCommon.VECTOR_LENGTH_MAX)
                 ];
             // The new vector starts all zero and replaces any previous content, then opens
             // straight into editing.
