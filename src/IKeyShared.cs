@@ -1141,16 +1141,16 @@ namespace Calculator
         {
             // Both bounds come as ints from GetFuncRandNumArgs, and the result is built as an
             // integer value.
-            int max, min;
+            int min, max;
             if (!SFuncWithArgHelper.GetFuncRandNumArgs(helper, data
-                , out max, out min))
+                , out min, out max))
             {
                 return false;
             }
 
             // Random.Next treats its first argument as the inclusive lower bound and its second as
             // the exclusive upper bound.
-            INumericData retValue = Mode.Calc.BaseN.SMathBasicBaseN.CreateInt(CalcRandom.Random.Next(max, min));
+            INumericData retValue = Mode.Calc.BaseN.SMathBasicBaseN.CreateInt(CalcRandom.Random.Next(min, max));
             helper.SetResult(retValue);
 
             return true;
