@@ -35,7 +35,7 @@ namespace Calculator.Mode.Calc.Stat.Reg
 
 
         private List<E_BLOCK_ITEM> m_lstDisp = new List<E_BLOCK_ITEM>();
-        private ListAuto<DataItem> m_lstData = new ListAuto<DataItem>(80);
+        private ListAuto<DataItem> m_lstData = new ListAuto<DataItem>(StatCommon.MAX_DATA_EDIT_COUNT);
 
         public IList LstData { get { return m_lstData.Lst; } }
 

@@ -24,7 +24,7 @@ namespace Calculator.Mode.Calc.Stat.SD
         /// <summary>
         /// Data rows for this mode. Each row holds one value plus its frequency.
         /// </summary>
-        private ListAuto<DataItem> m_lstData = new ListAuto<DataItem>(80);
+        private ListAuto<DataItem> m_lstData = new ListAuto<DataItem>(StatCommon.MAX_DATA_EDIT_COUNT);
 
         public IList LstData { get { return m_lstData.Lst; } }
 
