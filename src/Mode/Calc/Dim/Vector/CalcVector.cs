@@ -134,9 +134,8 @@ namespace Calculator.Mode.Calc.Dim.Vector
         /// </summary>
         protected override bool CreateVarAfterPrompting(bool isStoreHistory)
         {
-            var tempFuncGetIntFromDecimal = m_dataManager.LstPrompt.GetPromptValue(PROMPT_IDX_COL);
             INumericData[] arrCreate = new INumericData[
-                    (int)SSMath.Clamp(tempFuncGetIntFromDecimal.DecimalData, 1, DimCommon.VECTOR_LENGTH_MAX)
+                    (int)SSMath.Clamp(m_dataManager.LstPrompt.GetPromptValue(PROMPT_IDX_COL).DecimalData, 1, DimCommon.VECTOR_LENGTH_MAX)
                 ];
             // The new vector starts all zero and replaces any previous content, then opens
             // straight into editing.
