@@ -60,20 +60,20 @@ namespace Calculator.Mode.Calc.Stat {
         }
         //===================== Stat Data =============================
         public void SolveAddData() {
-            // Despite the name, addFail set to true means the add should go ahead. Adding from the
-            // editor needs a typed input, and in that case the editor is left first.
-            bool addFail = false;
+            // In the editor, a typed input leaves the editor first and is read as new data;
+            // without one, the entry loaded in the editor is added again.
+            bool canAdd = false;
             if (m_dataEditorMode.IsInThisMode) {
                 if (!m_dataManagerRaw.IsExistInputKey()) {
-                    addFail = true;
+                    canAdd = true;
                 } else { m_dataEditorMode.ExitMode(false); }
             }
-            if (!addFail) {
+            if (!canAdd) {
                 if (m_solverRaw.GetData()) {
-                    addFail = true;
+                    canAdd = true;
                 } else { m_solverRaw.ShowError(); }
             }
-            if (addFail) {
+            if (canAdd) {
                 // The new data is checked for a math error first, so an invalid value never
                 // reaches the data set.
                 if (m_solverRaw.IsSolveCauseMathError(true)) {
